@@ -61,7 +61,7 @@ namespace RISE.Database
                 command.ExecuteNonQuery();
                 ret.commandOK = true;
             }
-            catch (System.InvalidOperationException e)
+            catch (System.Exception e)
             {
                 ret.commandOK = false;
                 ret.errorMessage = e.Message;

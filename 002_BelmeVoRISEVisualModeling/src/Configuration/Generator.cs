@@ -197,9 +197,9 @@ namespace BelmeVo.RISE_Visual_Modeling.Configuration
 		{
 			// Element names must stay in step with those the XML constructor reads: Generator,
 			// Path, OutputContainer and Output.
-			writer.WriteStartElement("RVM", "Generator", "http://www.vendor.example/RISE/IntegrationPackage/RISEVisualModeling");
-			writer.WriteElementString("RVM", "Path", "http://www.vendor.example/RISE/IntegrationPackage/RISEVisualModeling", Path);
-			writer.WriteStartElement("RVM", "OutputContainer", "http://www.vendor.example/RISE/IntegrationPackage/RISEVisualModeling");
+			writer.WriteStartElement(Definition.Prefix, "Generator", Definition.NS);
+			writer.WriteElementString(Definition.Prefix, "Path", Definition.NS, Path);
+			writer.WriteStartElement(Definition.Prefix, "OutputContainer", Definition.NS);
 
 			foreach (Output output in Output)
 				output.Save(writer);

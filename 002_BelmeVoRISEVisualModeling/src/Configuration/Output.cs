@@ -245,15 +245,15 @@ namespace BelmeVo.RISE_Visual_Modeling.Configuration
         {
             // This element layout is what the XmlNode constructor reads back; names must stay in
             // step with it.
-            writer.WriteStartElement("RVM", "Output", "http://www.modeling.example/RISE/IntegrationPackage/RISEVisualModeling");
-            writer.WriteElementString("RVM", "FileName", "http://www.modeling.example/RISE/IntegrationPackage/RISEVisualModeling", this.FileName);
-            writer.WriteElementString("RVM", "ParentFileName", "http://www.modeling.example/RISE/IntegrationPackage/RISEVisualModeling", this.ParentFileName);
-            writer.WriteElementString("RVM", "ProjectName", "http://www.modeling.example/RISE/IntegrationPackage/RISEVisualModeling", this.ProjectName);
-            writer.WriteElementString("RVM", "ProjectPath", "http://www.modeling.example/RISE/IntegrationPackage/RISEVisualModeling", this.ProjectPath);
+            writer.WriteStartElement(Definition.Prefix, "Output", Definition.NS);
+            writer.WriteElementString(Definition.Prefix, "FileName", Definition.NS, this.FileName);
+            writer.WriteElementString(Definition.Prefix, "ParentFileName", Definition.NS, this.ParentFileName);
+            writer.WriteElementString(Definition.Prefix, "ProjectName", Definition.NS, this.ProjectName);
+            writer.WriteElementString(Definition.Prefix, "ProjectPath", Definition.NS, this.ProjectPath);
             // An empty connection string is not written, so it reloads as null rather than empty.
             if (!string.IsNullOrEmpty(this.ConnectionString))
             {
-                writer.WriteElementString("RVM", "ConnectionString", "http://www.modeling.example/RISE/IntegrationPackage/RISEVisualModeling", this.ConnectionString);
+                writer.WriteElementString(Definition.Prefix, "ConnectionString", Definition.NS, this.ConnectionString);
             }
             if (this.FileProperties != null)
             {

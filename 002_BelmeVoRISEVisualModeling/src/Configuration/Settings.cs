@@ -191,8 +191,8 @@ namespace BelmeVo.RISE_Visual_Modeling.Configuration
 			Writer.Formatting = Formatting.Indented;
 
 			Writer.WriteStartDocument();
-			Writer.WriteStartElement("RVM", "Settings", "http://www.vendor.example/RISE/IntegrationPackage/RISEVisualModeling");
-			Writer.WriteStartElement("RVM", "Generators", "http://www.vendor.example/RISE/IntegrationPackage/RISEVisualModeling");
+			Writer.WriteStartElement(Definition.Prefix, "Settings", Definition.NS);
+			Writer.WriteStartElement(Definition.Prefix, "Generators", Definition.NS);
 
 			foreach (Generator generator in this.Generators)
 				generator.Save(Writer);
