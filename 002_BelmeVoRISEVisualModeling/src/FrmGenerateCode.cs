@@ -312,6 +312,13 @@ namespace BelmeVo.RISE_Visual_Modeling
                     updateDatabaseMenuItem.Tag = tn;
                     contextMenu.MenuItems.Add(updateDatabaseMenuItem);
                 }
+                if (contextMenu.MenuItems.Count > 0)
+                {
+                    contextMenu.MenuItems.Add("-");
+                }
+                MenuItem deleteMenuItem = new MenuItem("Delete", _generatedCodeTreeView_DeleteMenu_Click);
+                deleteMenuItem.Tag = tn;
+                contextMenu.MenuItems.Add(deleteMenuItem);
 
                 if (contextMenu.MenuItems.Count > 0)
                 {

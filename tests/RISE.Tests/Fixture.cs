@@ -4,7 +4,9 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using BelmeVo.RISE_Visual_Modeling.Configuration;
 using RISE.Database;
+using RISE.Engine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -37,6 +39,38 @@ namespace RISE.Tests
         public static void WriteModel(string path, int sequenceNumber)
         {
             File.WriteAllText(path, "<Model Name=\"Orders\" Prefix=\"ord\" Guid=\"4a1e\" Version=\"1\" SequenceNumber=\"" + sequenceNumber + "\" />");
+        }
+
+        /// <summary>
+        /// Writes the model's settings with one generator and its outputs, nested under the model
+        /// as Generate Code leaves them.
+        /// </summary>
+        public static Settings WriteSettings(string solution, string generatorPath, params Output[] outputs)
+        {
+            string project = Path.Combine(solution, "Orders");
+            Settings settings = new Settings(Path.Combine(project, "Orders.config.xml"));
+            Generator generator = new Generator(generatorPath);
+            settings.AddGenerator(generator);
+            foreach (Output output in outputs)
+                generator.AddOutput(output);
+            settings.Save();
+            new VisualStudio.FolderProject(null, Path.Combine(project, "Orders.csproj")).AddDependentFile(settings.Path, "Orders.rise");
+            return settings;
+        }
+
+        /// <summary>
+        /// An output of the kind given, placed in the project folder given.
+        /// </summary>
+        public static Output Placed(string fileName, ETypeOfCode type, string projectPath)
+        {
+            CFileProperties file = new CFileProperties();
+            file.Name = fileName;
+            file.Type = type;
+            file.Delimiter.Add("GO");
+            Output output = new Output(file);
+            output.ProjectName = "Orders";
+            output.ProjectPath = projectPath;
+            return output;
         }
 
         /// <summary>

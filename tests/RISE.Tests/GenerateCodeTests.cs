@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using BelmeVo.RISE_Visual_Modeling;
 using BelmeVo.RISE_Visual_Modeling.Configuration;
+using RISE.Engine;
 using Xunit;
 using static RISE.Tests.Fixture;
 
@@ -93,6 +94,123 @@ namespace RISE.Tests
             Assert.Empty(messages);
             Assert.Contains("SequenceNumber = 4", File.ReadAllText(Path.Combine(project, "Orders.Designer.cs")));
             Assert.Contains("\"c_u_versionSequenceNumber\" = 4", File.ReadAllText(Path.Combine(project, "Database", "ord_incremental.sql")));
+        }
+
+        static void Menu(Form form, string file, string menuItem)
+        {
+            TreeNode node = Node(((TreeView)Get(form, "_generatedCodeTreeView")).Nodes, file);
+            node.ContextMenu.MenuItems.Cast<MenuItem>().Single(item => item.Text == menuItem).PerformClick();
+        }
+
+        [Fact]
+        public void AMissingGeneratorIsLocatedOutputsAreExcludedOrDeletedAndAGeneratorRemoved()
+        {
+            string solution = Solution();
+            string project = Path.Combine(solution, "Orders");
+            string missing = Path.Combine(solution, "missing", "CodeGenerator.exe");
+            Settings settings = WriteSettings(solution, missing, Placed("Orders.cs", ETypeOfCode.ApplicationSource, ""), Placed("ord_incremental.sql", ETypeOfCode.ScriptSQL_Incremental, "Database"));
+            List<string> messages = Dialogs(() => VisualStudio.Program.Run(solution, "GenerateCode", Path.Combine(project, "Orders.rise")), form =>
+            {
+                if (form is FrmAddGenerator)
+                {
+                    Assert.Equal("Please locate the specified Code Generator", form.Text);
+                    ComboBox path = (ComboBox)Get(form, "_codeGeneratorComboBox");
+                    Assert.Equal(missing, path.Text);
+                    path.Text = GeneratorPath;
+                    Click(form, "_okButton");
+                    return true;
+                }
+                if (!(form is FrmGenerateCode) || !Ready(form))
+                    return false;
+                Menu(form, "Orders.cs", "Do NOT copy to Solution");
+                Menu(form, "ord_incremental.sql", "Delete");
+                Assert.Null(Node(((TreeView)Get(form, "_solutionTreeView")).Nodes, "Orders.cs"));
+                Assert.Null(Node(((TreeView)Get(form, "_generatedCodeTreeView")).Nodes, "ord_incremental.sql"));
+                Click(form, "_okButton");
+                return true;
+            });
+            Assert.Empty(messages);
+            Assert.False(File.Exists(Path.Combine(project, "Orders.cs")));
+            Assert.False(File.Exists(Path.Combine(project, "Database", "ord_incremental.sql")));
+            Generator generator = Settings.Instantiate(settings.Path).Generators.Single();
+            Assert.Equal(GeneratorPath, generator.Path);
+            Assert.False(generator.FindOutptuByFileName("Orders.cs").ShouldCopy);
+            Assert.Null(generator.FindOutptuByFileName("ord_incremental.sql"));
+
+            // Removing the generator's row asks first, then drops it from the settings.
+            messages = Dialogs(() => VisualStudio.Program.Run(solution, "GenerateCode", Path.Combine(project, "Orders.rise")), form =>
+            {
+                if (!(form is FrmGenerateCode) || !Ready(form))
+                    return false;
+                DataGridView grid = (DataGridView)Get(form, "_codeGeneratorsDataGridView");
+                Call(form, "_codeGeneratorsDataGridView_UserDeletingRow", grid, new DataGridViewRowCancelEventArgs(grid.Rows[0]));
+                Click(form, "_okButton");
+                return true;
+            });
+            Assert.Equal(new[] { "Confirm Exclude Code Generator: Do you want to exclude the code generator and its related settings?" }, messages);
+            Assert.Empty(Settings.Instantiate(settings.Path).Generators);
+        }
+
+        [Fact]
+        public void CopyCodeToSolutionAddsOverwritesAndReportsMixedStates()
+        {
+            string solution = Solution();
+            string project = Path.Combine(solution, "Orders");
+            string generated = Generate(Path.Combine(project, "Orders.rise"));
+            FrmGenerateCode form = new FrmGenerateCode();
+            form.Init(new DTEHelper(new VisualStudio.Dte(solution)), Path.Combine(project, "Orders.rise"), null);
+            Output script = Placed("ord.sql", ETypeOfCode.DATABASE, "Database");
+            Output designer = Placed("Orders.Designer.cs", ETypeOfCode.ApplicationSource, "");
+            designer.ParentFileName = "Orders.cs";
+            File.WriteAllText(Path.Combine(project, "Orders.Designer.cs"), "not an item under Orders.cs");
+            Directory.CreateDirectory(Path.Combine(project, "Database", "ord_incremental.sql"));
+
+            List<string> messages = Dialogs(() =>
+            {
+                // A new item in a folder, then an overwrite of it.
+                Call(form, "CopyCodeToSolution", Path.Combine(generated, "ord.sql"), script);
+                File.WriteAllText(Path.Combine(project, "Database", "ord.sql"), "edited");
+                Call(form, "CopyCodeToSolution", Path.Combine(generated, "ord.sql"), script);
+                // At the project's root: a new item, and a file whose item is missing.
+                Call(form, "CopyCodeToSolution", Path.Combine(generated, "Orders.cs"), Placed("Orders.cs", ETypeOfCode.ApplicationSource, ""));
+                Call(form, "CopyCodeToSolution", Path.Combine(generated, "Orders.Designer.cs"), designer);
+                // An item whose file is missing.
+                Call(form, "CopyCodeToSolution", Path.Combine(generated, "ord_incremental.sql"), Placed("ord_incremental.sql", ETypeOfCode.ScriptSQL_Incremental, "Database"));
+            }, form2 => false);
+
+            Assert.Equal(File.ReadAllText(Path.Combine(generated, "ord.sql")), File.ReadAllText(Path.Combine(project, "Database", "ord.sql")));
+            Assert.Equal(File.ReadAllText(Path.Combine(generated, "Orders.cs")), File.ReadAllText(Path.Combine(project, "Orders.cs")));
+            Assert.Equal("not an item under Orders.cs", File.ReadAllText(Path.Combine(project, "Orders.Designer.cs")));
+            Assert.Equal(2, messages.Count);
+            Assert.StartsWith("Updating solution failed: The node: \"Orders\\Orders.cs\\Orders.Designer.cs\" does not exist, but the file: \"" + Path.Combine(project, "Orders.Designer.cs") + "\" already exists.", messages[0]);
+            Assert.StartsWith("Updating solution failed: The node: \"Orders\\Database\\ord_incremental.sql\" already exist, but the file: ", messages[1]);
+        }
+
+        [Fact]
+        public void AddGeneratorRefusesAnEmptyPathAMissingFileAndAHeldGenerator()
+        {
+            Settings settings = new Settings(null);
+            settings.AddGenerator(new Generator(GeneratorPath));
+            FrmAddGenerator form = new FrmAddGenerator();
+            form.Init(settings, null, null);
+            DialogResult result = DialogResult.None;
+            List<string> messages = Dialogs(() => result = form.ShowDialog(), dialog =>
+            {
+                ComboBox path = (ComboBox)Get(dialog, "_codeGeneratorComboBox");
+                foreach (string refused in new[] { "", "/nowhere/generator.exe", GeneratorPath })
+                {
+                    path.Text = refused;
+                    Click(dialog, "_okButton");
+                    Assert.True(dialog.Visible);
+                }
+                Click(dialog, "_cancelButton");
+                return true;
+            });
+            Assert.Equal(DialogResult.Cancel, result);
+            Assert.Equal(new[] {
+                "Add Code Generator Failed: You must select a Code Generator",
+                "Add Code Generator Failed: The Code Generator \"/nowhere/generator.exe\" could not be found",
+                "Add Code Generator Failed: The Code Generator \"" + GeneratorPath + "\" has already been added" }, messages);
         }
     }
 }
