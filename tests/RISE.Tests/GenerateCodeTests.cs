@@ -14,17 +14,12 @@ namespace RISE.Tests
 {
     public class GenerateCodeTests
     {
-        static TreeNode Node(TreeNodeCollection nodes, string text)
+        /// <summary>
+        /// The node of the form's tree with the text given, found the way the form finds it.
+        /// </summary>
+        static TreeNode Node(Form form, string tree, string text)
         {
-            foreach (TreeNode node in nodes)
-            {
-                if (node.Text == text)
-                    return node;
-                TreeNode found = Node(node.Nodes, text);
-                if (found != null)
-                    return found;
-            }
-            return null;
+            return (TreeNode)Call(form, "FindTreeNodeByText", ((TreeView)Get(form, tree)).Nodes, text);
         }
 
         /// <summary>
@@ -33,9 +28,9 @@ namespace RISE.Tests
         static void Drag(Form form, string file, string target)
         {
             TreeView solutionTree = (TreeView)Get(form, "_solutionTreeView");
-            TreeNode targetNode = Node(solutionTree.Nodes, target);
+            TreeNode targetNode = Node(form, "_solutionTreeView", target);
             Point point = solutionTree.PointToScreen(new Point(targetNode.Bounds.X + 2, targetNode.Bounds.Y + 2));
-            DragEventArgs e = new DragEventArgs(new DataObject(Node(((TreeView)Get(form, "_generatedCodeTreeView")).Nodes, file)), 0, point.X, point.Y, DragDropEffects.Copy, DragDropEffects.Copy);
+            DragEventArgs e = new DragEventArgs(new DataObject(Node(form, "_generatedCodeTreeView", file)), 0, point.X, point.Y, DragDropEffects.Copy, DragDropEffects.Copy);
             Call(form, "_solutionTreeView_DragDrop", solutionTree, e);
         }
 
@@ -63,10 +58,10 @@ namespace RISE.Tests
                 ((ToolStripButton)Get(form, "_generateToolStripButton")).PerformClick();
                 TreeView generatedTree = (TreeView)Get(form, "_generatedCodeTreeView");
                 Assert.Equal("CodeGenerator.exe", generatedTree.Nodes[0].Text);
-                Assert.Equal("Orders.cs", Node(generatedTree.Nodes, "Orders.Designer.cs").Parent.Text);
+                Assert.Equal("Orders.cs", Node(form, "_generatedCodeTreeView", "Orders.Designer.cs").Parent.Text);
                 Drag(form, "Orders.cs", "Orders");
                 Drag(form, "ord_incremental.sql", "Database");
-                Assert.NotNull(Node(((TreeView)Get(form, "_solutionTreeView")).Nodes, "Orders.Designer.cs"));
+                Assert.NotNull(Node(form, "_solutionTreeView", "Orders.Designer.cs"));
                 Click(form, "_okButton");
                 return true;
             });
@@ -98,7 +93,7 @@ namespace RISE.Tests
 
         static void Menu(Form form, string file, string menuItem)
         {
-            TreeNode node = Node(((TreeView)Get(form, "_generatedCodeTreeView")).Nodes, file);
+            TreeNode node = Node(form, "_generatedCodeTreeView", file);
             node.ContextMenu.MenuItems.Cast<MenuItem>().Single(item => item.Text == menuItem).PerformClick();
         }
 
@@ -124,8 +119,8 @@ namespace RISE.Tests
                     return false;
                 Menu(form, "Orders.cs", "Do NOT copy to Solution");
                 Menu(form, "ord_incremental.sql", "Delete");
-                Assert.Null(Node(((TreeView)Get(form, "_solutionTreeView")).Nodes, "Orders.cs"));
-                Assert.Null(Node(((TreeView)Get(form, "_generatedCodeTreeView")).Nodes, "ord_incremental.sql"));
+                Assert.Null(Node(form, "_solutionTreeView", "Orders.cs"));
+                Assert.Null(Node(form, "_generatedCodeTreeView", "ord_incremental.sql"));
                 Click(form, "_okButton");
                 return true;
             });
