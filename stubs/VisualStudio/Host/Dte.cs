@@ -160,9 +160,10 @@ namespace VisualStudio
         public void Create(string Destination, string Name) { throw new NotImplementedException(); }
         public ProjectItem FindProjectItem(string FileName)
         {
+            string fullName = Path.GetFullPath(FileName);
             foreach (Project project in ProjectList)
             {
-                ProjectItem found = FindProjectItem(project.ProjectItems, Path.GetFullPath(FileName));
+                ProjectItem found = FindProjectItem(project.ProjectItems, fullName);
                 if (found != null)
                     return found;
             }
@@ -360,8 +361,9 @@ namespace VisualStudio
             string destPath = Path.Combine(_directory, Path.GetFileName(FilePath));
             File.Copy(FilePath, destPath, true);
             string parentFileName = _parentFileName;
-            if (parentFileName == null && destPath.EndsWith(".Designer.cs", StringComparison.OrdinalIgnoreCase) && File.Exists(destPath.Substring(0, destPath.Length - ".Designer.cs".Length) + ".cs"))
-                parentFileName = Path.GetFileName(destPath.Substring(0, destPath.Length - ".Designer.cs".Length) + ".cs");
+            string designerParent = destPath.EndsWith(".Designer.cs", StringComparison.OrdinalIgnoreCase) ? destPath.Substring(0, destPath.Length - ".Designer.cs".Length) + ".cs" : null;
+            if (parentFileName == null && designerParent != null && File.Exists(designerParent))
+                parentFileName = Path.GetFileName(designerParent);
             if (parentFileName != null)
                 _project.AddDependentFile(destPath, parentFileName);
             return new FolderItem(this, destPath);
