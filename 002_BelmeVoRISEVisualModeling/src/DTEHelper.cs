@@ -1,6 +1,5 @@
 using System;
 using EnvDTE;
-using BelmeVo.RISE_Visual_Modeling.Configuration;
 
 namespace BelmeVo.RISE_Visual_Modeling
 {
@@ -197,18 +196,6 @@ namespace BelmeVo.RISE_Visual_Modeling
       }
 
       return null;
-    }
-
-    /// <summary>
-    /// Find the settings item of a model item: among the model's children, or in the project when
-    /// the model has none.
-    /// </summary>
-    /// <param name="modelItem"></param>
-    /// <returns></returns>
-    public ProjectItem FindSettingsItem(ProjectItem modelItem)
-    {
-      string name = Settings.ModelPathToItemName(modelItem.get_FileNames(1));
-      return modelItem.ProjectItems != null ? FindItemByName(modelItem, name) : FindItemByName(FindProject(modelItem), name);
     }
 
     /// <summary>

@@ -206,7 +206,9 @@ namespace BelmeVo.RISE_Visual_Modeling
 					// example, "Orders.rise" leads to "Orders.config.xml".
 					if (pi.Name != null && pi.FileCount == 1 && pi.Name.ToLower().EndsWith(".rise"))
 					{
-						ProjectItem configItem = _dth.FindSettingsItem(pi);
+						ProjectItem configItem = pi.ProjectItems != null ?
+							_dth.FindItemByName(pi, Settings.ModelPathToItemName(pi.get_FileNames(1))) :
+							_dth.FindItemByName(_dth.FindProject(pi), Settings.ModelPathToItemName(pi.get_FileNames(1)));
 
 						if (configItem != null && configItem.FileCount == 1 && FindOutput(configItem.get_FileNames(1)))
 						{
@@ -226,7 +228,9 @@ namespace BelmeVo.RISE_Visual_Modeling
 				{
 					if (projectItem.Name != null && projectItem.Name.ToLower().EndsWith(".rise"))
 					{
-						ProjectItem configItem = _dth.FindSettingsItem(projectItem);
+						ProjectItem configItem = projectItem.ProjectItems != null ?
+							_dth.FindItemByName(projectItem, Settings.ModelPathToItemName(projectItem.get_FileNames(1))) :
+							_dth.FindItemByName(_dth.FindProject(projectItem), Settings.ModelPathToItemName(projectItem.get_FileNames(1)));
 
 						if (configItem != null && configItem.FileCount == 1 && FindOutput(configItem.get_FileNames(1)))
 						{

@@ -4,6 +4,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using EnvDTE;
 using Microsoft.VisualStudio.Shell;
+using BelmeVo.RISE_Visual_Modeling.Configuration;
 
 namespace BelmeVo.RISE_Visual_Modeling
 {
@@ -62,7 +63,9 @@ namespace BelmeVo.RISE_Visual_Modeling
 
       DTEHelper dth = new DTEHelper(dte);
       string modelPath = item.get_FileNames(1);
-      ProjectItem configItem = dth.FindSettingsItem(item);
+      ProjectItem configItem = item.ProjectItems != null ?
+        dth.FindItemByName(item, Settings.ModelPathToItemName(modelPath)) :
+        dth.FindItemByName(dth.FindProject(item), Settings.ModelPathToItemName(modelPath));
 
       using (FrmGenerateCode generateCode = new FrmGenerateCode())
       {
