@@ -87,48 +87,53 @@ namespace RISE.Database
             command.Parameters["prefix"].Value = onlyPrefix;
             command.Connection = _connection;
             var reader = command.ExecuteReader();
-            while (reader.Read())
+            try
             {
-                var item = new DBModel();
+                while (reader.Read())
+                {
+                    var item = new DBModel();
                 
-                // Id columns may come back as int or bigint depending on the database; both are
-                // widened to long. A null id becomes 0.
-                if (!reader.IsDBNull(0))
-                    item.model_id = reader.GetFieldType(0) == typeof(int) ? reader.GetInt32(0) : reader.GetInt64(0);
-                else
-                    item.model_id = 0L;
+                    // Id columns may come back as int or bigint depending on the database; both are
+                    // widened to long. A null id becomes 0.
+                    if (!reader.IsDBNull(0))
+                        item.model_id = reader.GetFieldType(0) == typeof(int) ? reader.GetInt32(0) : reader.GetInt64(0);
+                    else
+                        item.model_id = 0L;
                 
-                if (!reader.IsDBNull(1))
-                    item.name = reader.GetString(1);
-                else
-                    item.name = string.Empty;
+                    if (!reader.IsDBNull(1))
+                        item.name = reader.GetString(1);
+                    else
+                        item.name = string.Empty;
                 
-                if (!reader.IsDBNull(2))
-                    item.prefix = reader.GetString(2);
-                else
-                    item.prefix = string.Empty;
+                    if (!reader.IsDBNull(2))
+                        item.prefix = reader.GetString(2);
+                    else
+                        item.prefix = string.Empty;
 
-                if (!reader.IsDBNull(3))
-                    item.guid = reader.GetString(3);
-                else
-                    item.guid = string.Empty;
+                    if (!reader.IsDBNull(3))
+                        item.guid = reader.GetString(3);
+                    else
+                        item.guid = string.Empty;
 
-                if (!reader.IsDBNull(4))
-                    item.version = reader.GetInt32(4);
-                else
-                    item.version = 0;
+                    if (!reader.IsDBNull(4))
+                        item.version = reader.GetInt32(4);
+                    else
+                        item.version = 0;
 
-                if (!reader.IsDBNull(5))
-                    item.versionSequenceNumber = reader.GetInt32(5);
-                else
-                    item.versionSequenceNumber = 0;
+                    if (!reader.IsDBNull(5))
+                        item.versionSequenceNumber = reader.GetInt32(5);
+                    else
+                        item.versionSequenceNumber = 0;
 
-                ret.Add(item);
+                    ret.Add(item);
+                }
             }
-
-            reader.Close();
-            reader.Dispose();
-            command.Dispose();
+            finally
+            {
+                reader.Close();
+                reader.Dispose();
+                command.Dispose();
+            }
             
             return ret;
         }
@@ -145,45 +150,50 @@ namespace RISE.Database
             command.Parameters["prefix"].Value = prefix;
             command.Connection = _connection;
             var reader = command.ExecuteReader();
-            while (reader.Read())
+            try
             {
-                var item = new DBModelLog();
-                
-                if (!reader.IsDBNull(0))
-                    item.log_id = reader.GetFieldType(0) == typeof (int) ? reader.GetInt32(0) : reader.GetInt64(0);
-                else
-                    item.log_id = 0L;
-                
-                if (!reader.IsDBNull(1))
-                    item.model_id = reader.GetFieldType(1) == typeof(int) ? reader.GetInt32(1) : reader.GetInt64(1);
-                else
-                    item.model_id = 0L;
-                
-                if (!reader.IsDBNull(2))
-                    item.sequenceNumber = reader.GetInt32(2);
-                else
-                    item.sequenceNumber = 0;
-
-                if (!reader.IsDBNull(3))
-                    item.timeStamp = reader.GetDateTime(3).ToString("s", CultureInfo.InvariantCulture);
-                else
-                    item.timeStamp = string.Empty;
-
-                if (!reader.IsDBNull(4))
+                while (reader.Read())
                 {
-                    item.xml = reader.GetString(4);
-                }
-                else
-                {
-                    item.xml = string.Empty;
-                }
+                    var item = new DBModelLog();
+                
+                    if (!reader.IsDBNull(0))
+                        item.log_id = reader.GetFieldType(0) == typeof (int) ? reader.GetInt32(0) : reader.GetInt64(0);
+                    else
+                        item.log_id = 0L;
+                
+                    if (!reader.IsDBNull(1))
+                        item.model_id = reader.GetFieldType(1) == typeof(int) ? reader.GetInt32(1) : reader.GetInt64(1);
+                    else
+                        item.model_id = 0L;
+                
+                    if (!reader.IsDBNull(2))
+                        item.sequenceNumber = reader.GetInt32(2);
+                    else
+                        item.sequenceNumber = 0;
 
-                ret.Add(item);
+                    if (!reader.IsDBNull(3))
+                        item.timeStamp = reader.GetDateTime(3).ToString("s", CultureInfo.InvariantCulture);
+                    else
+                        item.timeStamp = string.Empty;
+
+                    if (!reader.IsDBNull(4))
+                    {
+                        item.xml = reader.GetString(4);
+                    }
+                    else
+                    {
+                        item.xml = string.Empty;
+                    }
+
+                    ret.Add(item);
+                }
             }
-
-            reader.Close();
-            reader.Dispose();
-            command.Dispose();
+            finally
+            {
+                reader.Close();
+                reader.Dispose();
+                command.Dispose();
+            }
             
             return ret;
         }

@@ -91,7 +91,7 @@ namespace BelmeVo.RISE_Visual_Modeling
     {
       foreach (ProjectItem item in projectItem.ProjectItems)
       {
-        if ((item.Document != null) && string.Compare(item.Document.FullName, fullName, true) == 0)
+        if ((item.FileCount > 0) && string.Compare(item.get_FileNames(1), fullName, true) == 0)
           return item;
 
         if (recursive)

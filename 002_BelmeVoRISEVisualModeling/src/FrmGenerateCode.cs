@@ -100,6 +100,7 @@ namespace BelmeVo.RISE_Visual_Modeling
                 ProcessStartInfo processStartInfo = new ProcessStartInfo(generatorPath, CodeGeneratorArguments);
                 Process process = Process.Start(processStartInfo);
                 process.WaitForExit();
+                process.Dispose();
             }
 
             /// <summary>
@@ -407,6 +408,7 @@ namespace BelmeVo.RISE_Visual_Modeling
                         FrmGenerateToDatabase dlg = new FrmGenerateToDatabase();
                         dlg.Init(output, Path.Combine(codeGeneration.OutputDirectory, output.FileName), this._modelPath);
                         dlg.ShowDialog();
+                        dlg.Dispose();
                     }
                     catch (Exception ex)
                     {
@@ -534,81 +536,88 @@ namespace BelmeVo.RISE_Visual_Modeling
             _cancelButton.Enabled = false;
             _addGeneratorToolStripButton.Enabled = false;
 
-            this.Cursor = Cursors.WaitCursor;
-            _generatedCodeTreeView_Setup();
-            _generatingLabel.Visible = true;
-            _generatingPickturebox.Visible = true;
+            try
+            {
+                this.Cursor = Cursors.WaitCursor;
+                _generatedCodeTreeView_Setup();
+                _generatingLabel.Visible = true;
+                _generatingPickturebox.Visible = true;
            
-            foreach (Generator generator in _settings.Generators)
-            {
-                // The first pass asks the user to relocate each missing generator. Only those that
-                // are found again are run in the second pass.
-                if (string.IsNullOrEmpty(generator.Path) || !File.Exists(generator.Path))
+                foreach (Generator generator in _settings.Generators)
                 {
-                    FrmAddGenerator frmAddGenerator = new FrmAddGenerator();
-                    frmAddGenerator.Init(this._settings, "Please locate the specified Code Generator", generator.Path);
-                    if (frmAddGenerator.ShowDialog() == DialogResult.OK && !string.IsNullOrEmpty(frmAddGenerator.CodeGenerator) && File.Exists(frmAddGenerator.CodeGenerator))
+                    // The first pass asks the user to relocate each missing generator. Only those that
+                    // are found again are run in the second pass.
+                    if (string.IsNullOrEmpty(generator.Path) || !File.Exists(generator.Path))
                     {
-                        generator.Path = frmAddGenerator.CodeGenerator;
-                        TreeNode generatorNode = new TreeNode(Path.GetFileName(generator.Path));
-                        generatorNode.SelectedImageKey = generatorNode.ImageKey = @"generator_closed.png";
-                        generatorNode.ToolTipText = generator.Path;
-                        generatorNode.Tag = generator;
-                        _generatedCodeTreeView.Nodes.Add(generatorNode);
-                    }
-                }
-            }
-
-            foreach (Generator generator in _settings.Generators)
-            {
-                if (!string.IsNullOrEmpty(generator.Path) && File.Exists(generator.Path))
-                {
-                    CodeGeneration codeGeneration = new CodeGeneration(_modelPath, generator.Path);
-                    _generatedCode.Add(codeGeneration);
-
-                    TreeNode generatorNode = _generatedCodeTreeView_FindNode(generator);
-                    CCodeGeneratorResult result = codeGeneration.CodeGeneratorResult;
-                    if (generatorNode != null && result != null)
-                    {
-                        // Children loaded from settings are replaced by the files that the
-                        // generator actually produced in this run.
-                        generatorNode.Nodes.Clear();
-                        foreach (CFileProperties file in result.Files)
+                        FrmAddGenerator frmAddGenerator = new FrmAddGenerator();
+                        frmAddGenerator.Init(this._settings, "Please locate the specified Code Generator", generator.Path);
+                        if (frmAddGenerator.ShowDialog() == DialogResult.OK && !string.IsNullOrEmpty(frmAddGenerator.CodeGenerator) && File.Exists(frmAddGenerator.CodeGenerator))
                         {
-                            // Pumps UI messages so the progress animation can repaint while a long
-                            // result list is processed.
-                            Application.DoEvents();
-
-                            // An existing Output is reused by file name, so earlier project
-                            // placements survive regeneration. New files get a new Output.
-                            Output output = generator.FindOutptuByFileName(file.Name) ?? generator.AddOutput(new Output(file.Name, file.Parent));
-
-                            output.FileProperties = new FileProperties(file);
-                            output.ParentFileName = file.Parent;
-
-                            TreeNode parentTreeNode = _generatedCodeTreeView_FindNodeByText(file.Parent) ?? generatorNode;
-                            if (output != null)
-                            {
-                                TreeNode outputTreeNode = new TreeNode(file.Name);
-                                outputTreeNode.Tag = output;
-                                outputTreeNode.SelectedImageKey = outputTreeNode.ImageKey = output.ImageKey;
-                                outputTreeNode.ContextMenu = _generatedCodeTreeView_ContextMenu(outputTreeNode);
-                                outputTreeNode.ToolTipText = output.ToolTipText();
-                                parentTreeNode.Nodes.Add(outputTreeNode);
-                            }
+                            generator.Path = frmAddGenerator.CodeGenerator;
+                            TreeNode generatorNode = new TreeNode(Path.GetFileName(generator.Path));
+                            generatorNode.SelectedImageKey = generatorNode.ImageKey = @"generator_closed.png";
+                            generatorNode.ToolTipText = generator.Path;
+                            generatorNode.Tag = generator;
+                            _generatedCodeTreeView.Nodes.Add(generatorNode);
                         }
+                        frmAddGenerator.Dispose();
+                    }
+                }
 
-                        generatorNode.Expand();
+                foreach (Generator generator in _settings.Generators)
+                {
+                    if (!string.IsNullOrEmpty(generator.Path) && File.Exists(generator.Path))
+                    {
+                        CodeGeneration codeGeneration = new CodeGeneration(_modelPath, generator.Path);
+                        _generatedCode.Add(codeGeneration);
+
+                        TreeNode generatorNode = _generatedCodeTreeView_FindNode(generator);
+                        CCodeGeneratorResult result = codeGeneration.CodeGeneratorResult;
+                        if (generatorNode != null && result != null)
+                        {
+                            // Children loaded from settings are replaced by the files that the
+                            // generator actually produced in this run.
+                            generatorNode.Nodes.Clear();
+                            foreach (CFileProperties file in result.Files)
+                            {
+                                // Pumps UI messages so the progress animation can repaint while a long
+                                // result list is processed.
+                                Application.DoEvents();
+
+                                // An existing Output is reused by file name, so earlier project
+                                // placements survive regeneration. New files get a new Output.
+                                Output output = generator.FindOutptuByFileName(file.Name) ?? generator.AddOutput(new Output(file.Name, file.Parent));
+
+                                output.FileProperties = new FileProperties(file);
+                                output.ParentFileName = file.Parent;
+
+                                TreeNode parentTreeNode = _generatedCodeTreeView_FindNodeByText(file.Parent) ?? generatorNode;
+                                if (output != null)
+                                {
+                                    TreeNode outputTreeNode = new TreeNode(file.Name);
+                                    outputTreeNode.Tag = output;
+                                    outputTreeNode.SelectedImageKey = outputTreeNode.ImageKey = output.ImageKey;
+                                    outputTreeNode.ContextMenu = _generatedCodeTreeView_ContextMenu(outputTreeNode);
+                                    outputTreeNode.ToolTipText = output.ToolTipText();
+                                    parentTreeNode.Nodes.Add(outputTreeNode);
+                                }
+                            }
+
+                            generatorNode.Expand();
+                        }
                     }
                 }
             }
-            this.Cursor = Cursors.Default;
-            _generateToolStripButton.Enabled = true;
-            _okButton.Enabled = true;
-            _cancelButton.Enabled = true;
-            _addGeneratorToolStripButton.Enabled = true;
-            _generatingLabel.Visible = false;
-            _generatingPickturebox.Visible = false;
+            finally
+            {
+                this.Cursor = Cursors.Default;
+                _generateToolStripButton.Enabled = true;
+                _okButton.Enabled = true;
+                _cancelButton.Enabled = true;
+                _addGeneratorToolStripButton.Enabled = true;
+                _generatingLabel.Visible = false;
+                _generatingPickturebox.Visible = false;
+            }
             return success;
         }
         #endregion //_generatedCodeTreeView helper methods
@@ -799,7 +808,11 @@ namespace BelmeVo.RISE_Visual_Modeling
                 Point point = ((TreeView)sender).PointToClient(new Point(e.X, e.Y));
                 TreeNode dragTo = ((TreeView)sender).GetNodeAt(point);
                 TreeNode dragFrom = (TreeNode)e.Data.GetData(typeof(TreeNode));
-                if (dragTo != null && dragTo != dragFrom && dragFrom != null && dragFrom.Tag != null && dragFrom.Tag is Output)
+                // A node is not dropped onto one of its own children.
+                TreeNode ancestor = dragTo != null ? dragTo.Parent : null;
+                while (ancestor != null && ancestor != dragFrom)
+                    ancestor = ancestor.Parent;
+                if (dragTo != null && dragTo != dragFrom && ancestor == null && dragFrom != null && dragFrom.Tag != null && dragFrom.Tag is Output)
                 {
                     Output output = dragFrom.Tag as Output;
                     if (dragFrom.TreeView == this._solutionTreeView)
@@ -1188,6 +1201,7 @@ namespace BelmeVo.RISE_Visual_Modeling
                 this._codeGeneratorsDataGridView.Rows.Add(this._codeGeneratorsDataGridView_NewRow(generator));
                 _generatedCodeTreeView_Setup();
             }
+            frmAddGenerator.Dispose();
         }
 
         private void _generateButton_Click(object sender, EventArgs e)

@@ -110,6 +110,7 @@ namespace BelmeVo.RISE_Visual_Modeling
           _fullVersionActivatedLabel.Visible = true;
         }
       }
+      activate.Dispose();
     }
 
     private void _closeButton_Click(object sender, EventArgs e)

@@ -241,6 +241,8 @@ namespace BelmeVo.RISE_Visual_Modeling
 					// Searches the direct children of every top-level item, so a model one folder
 					// down is found.
 					FindRISESettings(projectItem);
+					if (IsModelItem)
+						break;
 				}
 			}
 		}

@@ -54,6 +54,7 @@ namespace RISE.Tests
             Assert.Throws<Exception>(() => settings.AddGenerator(new Generator("/GENERATORS/a.exe")));
             generator.AddOutput(new Output("Orders.cs", null));
             Assert.Throws<Exception>(() => generator.AddOutput(new Output("orders.CS", null)));
+            generator.RemoveOutput("Missing.cs");
             Assert.Single(settings.Generators);
             Assert.Single(generator.Output);
         }

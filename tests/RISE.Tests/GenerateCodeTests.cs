@@ -23,14 +23,15 @@ namespace RISE.Tests
         }
 
         /// <summary>
-        /// Drops a node of the generated code onto a node of the Projects and Folders tree.
+        /// Drops a node of the generated code, or of the tree given, onto a node of the Projects
+        /// and Folders tree.
         /// </summary>
-        static void Drag(Form form, string file, string target)
+        static void Drag(Form form, string file, string target, string tree = "_generatedCodeTreeView")
         {
             TreeView solutionTree = (TreeView)Get(form, "_solutionTreeView");
             TreeNode targetNode = Node(form, "_solutionTreeView", target);
             Point point = solutionTree.PointToScreen(new Point(targetNode.Bounds.X + 2, targetNode.Bounds.Y + 2));
-            DragEventArgs e = new DragEventArgs(new DataObject(Node(form, "_generatedCodeTreeView", file)), 0, point.X, point.Y, DragDropEffects.Copy, DragDropEffects.Copy);
+            DragEventArgs e = new DragEventArgs(new DataObject(Node(form, tree, file)), 0, point.X, point.Y, DragDropEffects.Copy, DragDropEffects.Copy);
             Call(form, "_solutionTreeView_DragDrop", solutionTree, e);
         }
 
@@ -62,6 +63,10 @@ namespace RISE.Tests
                 Drag(form, "Orders.cs", "Orders");
                 Drag(form, "ord_incremental.sql", "Database");
                 Assert.NotNull(Node(form, "_solutionTreeView", "Orders.Designer.cs"));
+                // Dropped onto its own child, a placed file stays where it is.
+                Node(form, "_solutionTreeView", "Orders.cs").Expand();
+                Drag(form, "Orders.cs", "Orders.Designer.cs", "_solutionTreeView");
+                Assert.Equal("Orders", Node(form, "_solutionTreeView", "Orders.Designer.cs").Parent.Parent.Text);
                 Click(form, "_okButton");
                 return true;
             });

@@ -93,6 +93,28 @@ namespace RISE.Tests
             Assert.Equal("Only the database views will be updated", evolution);
         }
 
+        [Fact]
+        public void AScriptInAFolderIsFoundAndLinkedToTheModelBesideItThatListsIt()
+        {
+            string solution = Solution();
+            string project = Path.Combine(solution, "Orders");
+            string script = Path.Combine(project, "Database", "ord_incremental.sql");
+            File.WriteAllText(script, "");
+            WriteSettings(solution, GeneratorPath);
+            string model = Path.Combine(project, "Database", "Stock.rise");
+            File.Copy(Path.Combine(project, "Orders.rise"), model);
+            Settings settings = new Settings(Path.Combine(project, "Database", "Stock.config.xml"));
+            settings.AddGenerator(new Generator(GeneratorPath));
+            settings.Generators[0].AddOutput(Placed("ord_incremental.sql", ETypeOfCode.ScriptSQL_Incremental, "Database"));
+            settings.Save();
+            new VisualStudio.FolderProject(null, Path.Combine(project, "Orders.csproj")).AddDependentFile(settings.Path, "Stock.rise");
+
+            VisualStudio.Dte dte = new VisualStudio.Dte(solution);
+            Assert.Equal(model, ModelItem.Instantiate(dte, script).ModelPath);
+            DTEHelper dteHelper = new DTEHelper(dte);
+            Assert.Equal(script, dteHelper.FindItemByFileFullName(dteHelper.FindProject("Orders"), script, true).get_FileNames(1));
+        }
+
         /// <summary>
         /// Opens the dialog on the model with the sequence number given and hands it to handle.
         /// </summary>

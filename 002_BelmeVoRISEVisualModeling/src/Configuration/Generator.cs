@@ -161,7 +161,9 @@ namespace BelmeVo.RISE_Visual_Modeling.Configuration
 		/// <param name="filename">Full path of the output file, which can also be just the file name, if it is not full path, then it will search for just the file name</param>
 		public void RemoveOutput(string fileName)
 		{
-			RemoveOutput(FindOutptuByFileName(fileName));
+			Output output = FindOutptuByFileName(fileName);
+			if (output != null)
+				RemoveOutput(output);
 		}
 
 		/// <summary>
