@@ -586,7 +586,7 @@ namespace BelmeVo.RISE_Visual_Modeling
 
                                 // An existing Output is reused by file name, so earlier project
                                 // placements survive regeneration. New files get a new Output.
-                                Output output = generator.FindOutptuByFileName(file.Name) ?? generator.AddOutput(new Output(file.Name, file.Parent));
+                                Output output = generator.FindOutputByFileName(file.Name) ?? generator.AddOutput(new Output(file.Name, file.Parent));
 
                                 output.FileProperties = new FileProperties(file);
                                 output.ParentFileName = file.Parent;

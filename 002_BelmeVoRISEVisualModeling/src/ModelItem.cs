@@ -179,7 +179,7 @@ namespace BelmeVo.RISE_Visual_Modeling
 				{
 					// The lookup key is the project name plus the item's path within the project.
 					// The first generator with a match wins, and its settings are kept.
-					Output output = generator.FindOutptuByProjectPath(project.Name, _dth.ItemPath(ProjectItem, false));
+					Output output = generator.FindOutputByProjectPath(project.Name, _dth.ItemPath(ProjectItem, false));
 					if (output != null)
 					{
 						_output = output;

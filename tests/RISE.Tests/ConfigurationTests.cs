@@ -33,12 +33,12 @@ namespace RISE.Tests
             Settings read = Settings.Instantiate(path);
             Assert.Equal(new[] { "/generators/a.exe", "/generators/b.exe" }, read.Generators.Select(g => g.Path));
             Assert.Empty(read.Generators[1].Output);
-            Output readScript = read.Generators[0].FindOutptuByFileName("ord.sql");
+            Output readScript = read.Generators[0].FindOutputByFileName("ord.sql");
             Assert.Same(read.Generators[0], readScript.Generator);
             Assert.Equal(new[] { "Orders", "Database", "", "Driver={PostgreSQL Unicode};Database=orders" }, new[] { readScript.ProjectName, readScript.ProjectPath, readScript.ParentFileName, readScript.ConnectionString });
             Assert.Equal(new[] { "Overwrite", "DATABASE" }, new[] { readScript.FileProperties.OverwriteBehavior, readScript.FileProperties.TypeOfCode });
             Assert.Equal(new[] { "GO", "END" }, readScript.FileProperties.Delimiters.Select(d => d.Value));
-            Output child = read.Generators[0].FindOutptuByFileName("Orders.Designer.cs");
+            Output child = read.Generators[0].FindOutputByFileName("Orders.Designer.cs");
             Assert.Equal("Orders.cs", child.ParentFileName);
             Assert.Null(child.FileProperties);
             Assert.Null(child.ConnectionString);

@@ -78,7 +78,7 @@ namespace RISE.Tests
             Assert.Equal("Orders.cs", ((EnvDTE.ProjectItem)dteSolution.FindProjectItem(Path.Combine(project, "Orders.Designer.cs")).Collection.Parent).Name);
             Assert.Equal("Orders.rise", ((EnvDTE.ProjectItem)dteSolution.FindProjectItem(Path.Combine(project, "Orders.config.xml")).Collection.Parent).Name);
             Generator generator = Settings.Instantiate(Path.Combine(project, "Orders.config.xml")).Generators.Single();
-            Assert.Equal("Database", generator.FindOutptuByFileName("ord_incremental.sql").ProjectPath);
+            Assert.Equal("Database", generator.FindOutputByFileName("ord_incremental.sql").ProjectPath);
 
             // The next run finds the settings and overwrites the placed files.
             File.WriteAllText(Path.Combine(project, "Orders.Designer.cs"), "edited");
@@ -134,8 +134,8 @@ namespace RISE.Tests
             Assert.False(File.Exists(Path.Combine(project, "Database", "ord_incremental.sql")));
             Generator generator = Settings.Instantiate(settings.Path).Generators.Single();
             Assert.Equal(GeneratorPath, generator.Path);
-            Assert.False(generator.FindOutptuByFileName("Orders.cs").ShouldCopy);
-            Assert.Null(generator.FindOutptuByFileName("ord_incremental.sql"));
+            Assert.False(generator.FindOutputByFileName("Orders.cs").ShouldCopy);
+            Assert.Null(generator.FindOutputByFileName("ord_incremental.sql"));
 
             // Removing the generator's row asks first, then drops it from the settings.
             messages = Dialogs(() => VisualStudio.Program.Run(solution, "GenerateCode", Path.Combine(project, "Orders.rise")), form =>

@@ -105,7 +105,7 @@ namespace BelmeVo.RISE_Visual_Modeling.Configuration
 		/// <param name="projectName">Name of the project</param>
 		/// <param name="projectPath">Path of the source file in the project</param>
 		/// <returns>Output file object</returns>
-		public Output FindOutptuByProjectPath(string projectName, string projectPath)
+		public Output FindOutputByProjectPath(string projectName, string projectPath)
 		{
 			// Compares ItemPath, not ProjectPath, together with the project name, both ignoring
 			// case. The first match wins.
@@ -123,7 +123,7 @@ namespace BelmeVo.RISE_Visual_Modeling.Configuration
 		/// </summary>
 		/// <param name="filename">Path of the file describing the location of the file. The path could be full</param>
 		/// <returns>Output file object</returns>
-		public Output FindOutptuByFileName(string fileName)
+		public Output FindOutputByFileName(string fileName)
 		{
 			foreach (Output output in Output)
 			{
@@ -161,7 +161,7 @@ namespace BelmeVo.RISE_Visual_Modeling.Configuration
 		/// <param name="filename">Full path of the output file, which can also be just the file name, if it is not full path, then it will search for just the file name</param>
 		public void RemoveOutput(string fileName)
 		{
-			Output output = FindOutptuByFileName(fileName);
+			Output output = FindOutputByFileName(fileName);
 			if (output != null)
 				RemoveOutput(output);
 		}
@@ -174,7 +174,7 @@ namespace BelmeVo.RISE_Visual_Modeling.Configuration
 		{
 			// File names are unique per generator, ignoring case. A duplicate throws before the
 			// list or the back-reference changes.
-			if (FindOutptuByFileName(output.FileName) != null)
+			if (FindOutputByFileName(output.FileName) != null)
 				throw new Exception("Generator output already added");
 
 			this.Output.Add(output);
