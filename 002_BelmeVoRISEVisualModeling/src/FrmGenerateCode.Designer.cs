@@ -38,7 +38,7 @@ namespace BelmeVo.RISE_Visual_Modeling
             this._generateToolStripButton = new System.Windows.Forms.ToolStripButton();
             this._generatingLabel = new System.Windows.Forms.Label();
             this.statusStrip1 = new System.Windows.Forms.StatusStrip();
-            this._generatingPickturebox = new System.Windows.Forms.PictureBox();
+            this._generatingPictureBox = new System.Windows.Forms.PictureBox();
             ((System.ComponentModel.ISupportInitialize)(this.splitContainer1)).BeginInit();
             this.splitContainer1.Panel1.SuspendLayout();
             this.splitContainer1.Panel2.SuspendLayout();
@@ -49,7 +49,7 @@ namespace BelmeVo.RISE_Visual_Modeling
             this.splitContainer2.Panel2.SuspendLayout();
             this.splitContainer2.SuspendLayout();
             this.toolStrip1.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this._generatingPickturebox)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this._generatingPictureBox)).BeginInit();
             this.SuspendLayout();
             // 
             // splitContainer1
@@ -291,16 +291,16 @@ namespace BelmeVo.RISE_Visual_Modeling
             this.statusStrip1.TabIndex = 4;
             this.statusStrip1.Text = "statusStrip1";
             // 
-            // _generatingPickturebox
+            // _generatingPictureBox
             // 
-            this._generatingPickturebox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-            this._generatingPickturebox.Image = RISEVS.status_anim;
-            this._generatingPickturebox.Location = new System.Drawing.Point(12, 569);
-            this._generatingPickturebox.Name = "_generatingPickturebox";
-            this._generatingPickturebox.Size = new System.Drawing.Size(45, 11);
-            this._generatingPickturebox.TabIndex = 4;
-            this._generatingPickturebox.TabStop = false;
-            this._generatingPickturebox.Visible = false;
+            this._generatingPictureBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this._generatingPictureBox.Image = RISEVS.status_anim;
+            this._generatingPictureBox.Location = new System.Drawing.Point(12, 569);
+            this._generatingPictureBox.Name = "_generatingPictureBox";
+            this._generatingPictureBox.Size = new System.Drawing.Size(45, 11);
+            this._generatingPictureBox.TabIndex = 4;
+            this._generatingPictureBox.TabStop = false;
+            this._generatingPictureBox.Visible = false;
             // 
             // FrmGenerateCode
             // 
@@ -311,7 +311,7 @@ namespace BelmeVo.RISE_Visual_Modeling
             this.ClientSize = new System.Drawing.Size(889, 612);
             this.Controls.Add(this._generatingLabel);
             this.Controls.Add(this.statusStrip1);
-            this.Controls.Add(this._generatingPickturebox);
+            this.Controls.Add(this._generatingPictureBox);
             this.Controls.Add(this.toolStrip1);
             this.Controls.Add(this._okButton);
             this.Controls.Add(this._cancelButton);
@@ -337,7 +337,7 @@ namespace BelmeVo.RISE_Visual_Modeling
             this.splitContainer2.ResumeLayout(false);
             this.toolStrip1.ResumeLayout(false);
             this.toolStrip1.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this._generatingPickturebox)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this._generatingPictureBox)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
 
@@ -361,7 +361,7 @@ namespace BelmeVo.RISE_Visual_Modeling
         private System.Windows.Forms.ToolStrip toolStrip1;
         private System.Windows.Forms.ToolStripButton _addGeneratorToolStripButton;
         private System.Windows.Forms.ToolStripButton _generateToolStripButton;
-        private System.Windows.Forms.PictureBox _generatingPickturebox;
+        private System.Windows.Forms.PictureBox _generatingPictureBox;
         private System.Windows.Forms.Label _generatingLabel;
         private System.Windows.Forms.StatusStrip statusStrip1;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;

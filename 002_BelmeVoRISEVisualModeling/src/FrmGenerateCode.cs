@@ -541,7 +541,7 @@ namespace BelmeVo.RISE_Visual_Modeling
                 this.Cursor = Cursors.WaitCursor;
                 _generatedCodeTreeView_Setup();
                 _generatingLabel.Visible = true;
-                _generatingPickturebox.Visible = true;
+                _generatingPictureBox.Visible = true;
            
                 foreach (Generator generator in _settings.Generators)
                 {
@@ -616,7 +616,7 @@ namespace BelmeVo.RISE_Visual_Modeling
                 _cancelButton.Enabled = true;
                 _addGeneratorToolStripButton.Enabled = true;
                 _generatingLabel.Visible = false;
-                _generatingPickturebox.Visible = false;
+                _generatingPictureBox.Visible = false;
             }
             return success;
         }
