@@ -523,8 +523,6 @@ namespace BelmeVo.RISE_Visual_Modeling
         /// </summary>
         private bool _generatedCodeTreeView_GenerateCode()
         {
-            bool success = true;
-
             // Temporary folders from the previous run are deleted first, so the following copy on
             // OK uses only this run's output.
             CleanUpGeneratedCode();
@@ -618,7 +616,7 @@ namespace BelmeVo.RISE_Visual_Modeling
                 _generatingLabel.Visible = false;
                 _generatingPictureBox.Visible = false;
             }
-            return success;
+            return true;
         }
         #endregion //_generatedCodeTreeView helper methods
         #endregion //_generatedCodeTreeView private methods
