@@ -274,7 +274,7 @@ namespace RISE.Database
             // MySQL ODBC drivers report a driver name starting with "myodbc"; the session is
             // switched to ANSI mode so the double-quoted identifiers in the queries below are read
             // as names, not string literals.
-            if (_connection.Driver.ToLower().StartsWith("myodbc")) //MySQL ODBC drivers have to be switched to ANSI mode manually.
+            if (_connection.Driver.ToLower().StartsWith("myodbc"))
             {
                 var command = _connection.CreateCommand();
                 command.CommandText = "SET sql_mode = 'ANSI'";
