@@ -96,9 +96,9 @@ namespace BelmeVo.RISE_Visual_Modeling
 
         if (recursive)
         {
-          ProjectItem itemItem = FindItemByFileFullName(item, fullName, recursive);
-          if (itemItem != null)
-            return itemItem;
+          ProjectItem foundItem = FindItemByFileFullName(item, fullName, recursive);
+          if (foundItem != null)
+            return foundItem;
         }
       }
 
@@ -124,9 +124,9 @@ namespace BelmeVo.RISE_Visual_Modeling
 
         if (recursive)
         {
-          ProjectItem itemItem = FindItemByFileFullName(item, fullName, recursive);
-          if (itemItem != null)
-            return itemItem;
+          ProjectItem foundItem = FindItemByFileFullName(item, fullName, recursive);
+          if (foundItem != null)
+            return foundItem;
         }
       }
 
